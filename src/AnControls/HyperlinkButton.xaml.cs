@@ -1,0 +1,37 @@
+namespace AnControls
+{
+    public partial class HyperlinkButton : System.Windows.Controls.UserControl
+    {
+        /// <summary>
+        /// Changing the value only calls NavigateUriPropertyChanged; the metadata sets no layout or
+        /// render options, so nothing is invalidated when the URI changes.
+        /// </summary>
+        private static readonly System.Windows.DependencyProperty NavigateUriProperty =
+            System.Windows.DependencyProperty.Register("NavigateUri", typeof(System.Uri), typeof(HyperlinkButton),
+            new System.Windows.FrameworkPropertyMetadata(null,
+                                                         System.Windows.FrameworkPropertyMetadataOptions.None,
+                                                         NavigateUriPropertyChanged));
+
+        public HyperlinkButton()
+        {
+            InitializeComponent();
+        }
+
+        public System.Uri NavigateUri
+        {
+            get { return (System.Uri)GetValue(NavigateUriProperty); }
+            set { SetValue(NavigateUriProperty, value); }
+        }
+
+        /// <summary>
+        /// Runs on every change of NavigateUri. The sender is always a HyperlinkButton, because the
+        /// property is registered with that owner type.
+        /// </summary>
+        private static void NavigateUriPropertyChanged(System.Windows.DependencyObject d,
+                                                       System.Windows.DependencyPropertyChangedEventArgs e)
+        {
+            HyperlinkButton Instance = (HyperlinkButton)d;
+            System.Uri NewValue = (System.Uri)e.NewValue;
+        }
+    }
+}
