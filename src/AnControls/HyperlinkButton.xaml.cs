@@ -33,5 +33,14 @@ namespace AnControls
             HyperlinkButton Instance = (HyperlinkButton)d;
             System.Uri NewValue = (System.Uri)e.NewValue;
         }
+
+        /// <summary>
+        /// Opens NavigateUri with the system's handler for it; without a URI a click does nothing.
+        /// </summary>
+        private void UserControl_MouseLeftButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            if (NavigateUri != null)
+                System.Diagnostics.Process.Start(NavigateUri.OriginalString);
+        }
     }
 }

@@ -213,9 +213,9 @@ namespace BraraVel
             if ((Options & TimerFormatOptions.UseSecondHundredths) == TimerFormatOptions.UseSecondHundredths) {
                 Builder.Append(Seconds.ToString("00.00", UsFormatProvider));
             } else {
-                // Without hundredths the seconds are rounded, not truncated, so 59.6 formats as
-                // "60".
-                Builder.Append(Seconds.ToString("00"));
+                // Without hundredths the whole seconds are truncated, not rounded, so 59.6 formats
+                // as "59".
+                Builder.Append(Math.Truncate(Seconds).ToString("00"));
             }
             return Builder.ToString();
         }

@@ -40,6 +40,13 @@ namespace BraraVel
 		{
 		IImageBuffer  LoadImage(string ImagePath);
 		}
+
+
+	[InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+	[Guid("5D0C6E43-2A8F-4B61-9C3E-7F1A2B4D8E90")]
+	public interface IImageBuffer
+		{
+		}
 	}
 
 
@@ -60,6 +67,14 @@ namespace SlideViewLib
 			int ScreenPixelsPerInch
 			);
 		}
+
+
+	[InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+	[Guid("B3F1A8D2-6E4C-4A9B-8D7F-2C5E9A1B3D64")]
+	public interface IWPFSourceAccess
+		{
+		uint CreateWindow(uint ParentWnd, int X, int Y, int Width, int Height);
+		}
 	}
 
 
@@ -77,5 +92,13 @@ namespace SlideViewControlInterfaces
 		void PutCommonSlideProperties(string CommonSlidePropertiesXmlStr);
 		string Caption {get; set;}
 		void SetSlideViewerEvents(ISlideViewerEvents Events);
+		}
+
+
+	[InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+	[Guid("E6A2C9F4-1B7D-4E3A-A5C8-9D0F4B2E7A13")]
+	public interface ISlideViewerEvents
+		{
+		void OnDblClick();
 		}
 	}

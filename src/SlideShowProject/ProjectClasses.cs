@@ -202,7 +202,7 @@ namespace SlideShowProject
             Random RndGenerator = new Random();
             SlideList NewSList = new SlideList();
             while (Items.Count > 0) {
-                int i = (int)(RndGenerator.NextDouble() * Items.Count - 1);
+                int i = (int)(RndGenerator.NextDouble() * Items.Count);
                 SlideItem ItemToMove = Items[i];
                 Items.RemoveAt(i);
 

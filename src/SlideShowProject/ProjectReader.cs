@@ -4,14 +4,14 @@ using System.Windows;
 using System.Windows.Media;
 using System.Windows.Controls;
 using System.Xml.Linq;
-using BraraVel.TypeConverters;
+using static BraraVel.TypeConverters;
 using AnControls;
 using SlideShowUtils;
 using BraraVel;
 
 namespace SlideShowProject
 {
-    class ProjectReader
+    public class ProjectReader
     {
         public static SlideProject CreateProjectFromString(string ProjectString)
         {
@@ -107,7 +107,8 @@ namespace SlideShowProject
                         if (ComponentCreatorDictionary.TryGetValue(ClassName, out Creator)  && (Creator != null) ) {
                             PropertiesElement = ComponentElement.Element("ComponentProperties");
                             Item = Creator(PropertiesElement, DesignWindowSize);
-                            Result.Add(Item);
+                            if (Item != null)
+                                Result.Add(Item);
                         }
                     }
                 }
@@ -158,7 +159,7 @@ namespace SlideShowProject
             CaptionProperties.TextProperties.FontSize = Math.Abs(Parsers.ParseDouble(ComponentPropertiesElement.GetAttrByPath("Font.Height"), 16));
             // Only bold and italic are mapped. Underline and strike-out are parsed but have no
             // effect on the caption.
-            DelphiFontStyle Style = ParseFontStyle(ComponentPropertiesElement.GetAttr("Font.Style"));
+            DelphiFontStyle Style = ParseFontStyle(ComponentPropertiesElement.GetAttrByPath("Font.Style"));
             CaptionProperties.TextProperties.FontStyle = ((Style & DelphiFontStyle.fsItalic) != 0) ? FontStyles.Italic : FontStyles.Normal;
             CaptionProperties.TextProperties.FontWeight = ((Style & DelphiFontStyle.fsBold) != 0) ? FontWeights.Bold : FontWeights.Normal;
 
@@ -169,7 +170,8 @@ namespace SlideShowProject
             string Caption = ComponentPropertiesElement.GetAttr("Caption");
             FrameworkElement Result = SlideHelper.CreateCaptionContent(Caption, CaptionProperties, 96);
             
-            ProcessComponentLocation(ComponentPropertiesElement, Result, DesignWindowSize);
+            if (Result != null)
+                ProcessComponentLocation(ComponentPropertiesElement, Result, DesignWindowSize);
 
             return Result;
         }
@@ -444,7 +446,7 @@ namespace SlideShowProject
         {
             MotionEffectItem Item = new MotionEffectItem();
             if (ItemElement != null) {
-                Item.Duration = TimeSpan.FromMilliseconds(Parsers.ParseDouble(ItemElement.GetAttr("Duration"), MotionEffectProperties.DefaultDuration.Milliseconds));
+                Item.Duration = TimeSpan.FromMilliseconds(Parsers.ParseDouble(ItemElement.GetAttr("Duration"), MotionEffectProperties.DefaultDuration.TotalMilliseconds));
                 Item.DurationType = MotionEffectDurationTypeStringConverter.Convert(ItemElement.GetAttr("DurationType"), MotionEffectDurationType.Default);
                 Item.StartingPosition = ReadMotionEffectPosition(ItemElement.Element("StartingPosition"));
                 Item.EndingPosition = ReadMotionEffectPosition(ItemElement.Element("EndingPosition"));
@@ -455,7 +457,7 @@ namespace SlideShowProject
         
         private static MotionEffectPosition ReadMotionEffectPosition(XElement PositionElement)
         {
-            MotionEffectPosition Position = new MotionEffectPosition();
+            MotionEffectPosition Position = new MotionEffectPosition(1, 0, 0, 0);
             if (PositionElement != null) {
                 // Percentages in the file become fractions: ZoomPercent 150 gives 1.5, and
                 // PanHorzPercent -25 gives -0.25. A missing element or attribute means no zoom
@@ -617,9 +619,8 @@ namespace SlideShowProject
                 DelphiFontStyle Style = ParseFontStyle(TextPropertiesElement.GetAttr("FontStyle"));
                 Result.TextProperties.FontStyle = ((Style & DelphiFontStyle.fsItalic) != 0) ? FontStyles.Italic : FontStyles.Normal;
                 Result.TextProperties.FontWeight = ((Style & DelphiFontStyle.fsBold) != 0) ? FontWeights.Bold : FontWeights.Normal;
+                Result.TextProperties.ForeColor = Parsers.ParseColor(TextPropertiesElement.GetAttr("ForeColor"), TextProperties.DefaultForeColor);
             }
-
-            Result.TextProperties.ForeColor = Parsers.ParseColor(TextPropertiesElement.GetAttr("ForeColor"), TextProperties.DefaultForeColor);
 
             Result.ShadowProperties = ReadShadowProperties(CaptionPropertiesElement.Element("ShadowProperties"));
             Result.ShapeProperties = ReadShapeProperties(CaptionPropertiesElement.Element("ShapeProperties"));

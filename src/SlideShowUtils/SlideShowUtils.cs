@@ -21,7 +21,7 @@ public static class SlideShowUtils {
         Utils.RandomFromRange(
           RandomRange.StartingFromPosition.PanHorz, RandomRange.StartingToPosition.PanHorz),
         Utils.RandomFromRange(
-          RandomRange.StartingFromPosition.PanHorz, RandomRange.StartingToPosition.PanHorz),
+          RandomRange.StartingFromPosition.PanVert, RandomRange.StartingToPosition.PanVert),
         Utils.RandomFromRange(
           RandomRange.StartingFromPosition.RotateAngle,
           RandomRange.StartingToPosition.RotateAngle)
@@ -32,7 +32,7 @@ public static class SlideShowUtils {
         Utils.RandomFromRange(
           RandomRange.EndingFromPosition.PanHorz, RandomRange.EndingToPosition.PanHorz),
         Utils.RandomFromRange(
-          RandomRange.EndingFromPosition.PanHorz, RandomRange.EndingToPosition.PanHorz),
+          RandomRange.EndingFromPosition.PanVert, RandomRange.EndingToPosition.PanVert),
         Utils.RandomFromRange(
           RandomRange.EndingFromPosition.RotateAngle, RandomRange.EndingToPosition.RotateAngle)
       ),
