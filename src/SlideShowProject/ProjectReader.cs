@@ -478,7 +478,7 @@ namespace SlideShowProject
             { "fcLastSlide", FullScreenCommands.fcLastSlide },
             { "fcPause", FullScreenCommands.fcPause },
             { "fcGoto", FullScreenCommands.fcGoto },
-            { "fcCopy", FullScreenCommands.fcGoto },
+            { "fcCopy", FullScreenCommands.fcCopy },
             { "fcSave", FullScreenCommands.fcSave },
             { "fcPrint", FullScreenCommands.fcPrint },
             { "fcRotate", FullScreenCommands.fcRotate },
@@ -743,7 +743,7 @@ namespace SlideShowProject
                             ImageBrush.Stretch = Stretch.None;
                             break;
                         case PictureViewMode.Fit:
-                            ImageBrush.Stretch = Stretch.None;
+                            ImageBrush.Stretch = Stretch.Uniform;
                             break;
                         case PictureViewMode.Stretch:
                             ImageBrush.Stretch = Stretch.Uniform;
@@ -759,11 +759,13 @@ namespace SlideShowProject
                     if (PictureFilePath != "") {
                         System.Windows.Media.Imaging.BitmapImage image = new System.Windows.Media.Imaging.BitmapImage();
                         image.BeginInit();
+                        image.CacheOption = System.Windows.Media.Imaging.BitmapCacheOption.OnLoad;
                         image.StreamSource = new System.IO.FileStream(
                             PictureFilePath,
                             System.IO.FileMode.Open,
                             System.IO.FileAccess.Read);
                         image.EndInit();
+                        image.StreamSource.Dispose();
                         ImageBrush.ImageSource = image;
 
                         if (ViewMode == PictureViewMode.Tile) {

@@ -38,11 +38,9 @@ public static class SlideHelper {
 
       CaptionTextElement.FontFamily = new System.Windows.Media.FontFamily(
         CaptionProperties.TextProperties.FontName);
-      // The font size is scaled by the DPI ratio to 96 twice; at 144 DPI, 12 becomes 12 x 1.5 x
-      // 1.5 = 27.
+      // The font size is scaled by the DPI ratio to 96 once; at 144 DPI, 12 becomes 12 x 1.5 = 18.
       CaptionTextElement.FontSize =
         CaptionProperties.TextProperties.FontSize
-        *(ScreenPixelsPerInch / 96.0)
         *(ScreenPixelsPerInch / 96.0);
       CaptionTextElement.FontWeight = CaptionProperties.TextProperties.FontWeight;
       CaptionTextElement.FontStyle = CaptionProperties.TextProperties.FontStyle;

@@ -30,7 +30,7 @@ namespace SlideShowProject
 		fcLastSlide = 0x0000008,
 		fcPause = 0x0000010,
 		fcGoto = 0x0000020, 
-		fcCopy = 0x0000020,
+		fcCopy = 0x0010000,
 		fcSave  = 0x0000040,
 		fcPrint  = 0x0000080,
 		fcRotate  = 0x0000100,

@@ -130,7 +130,8 @@ namespace SlideViewer
                                     SlideShowProject.ProjectReader.ReadSlideProperties(SlidePropertiesElement);
 
             // Fit only shrinks a picture to fit and never enlarges it. Stretch scales up or down
-            // and keeps the aspect ratio. CropToFill fills the area and crops the overflow.
+            // and keeps the aspect ratio. CropToFill fills the area and crops the overflow. Tile
+            // shows the picture at its own size.
             switch (SlideProps.PictureViewMode) {
                 case SlideShowProject.PictureViewMode.Fit :
                     SlideImage.Stretch = Stretch.Uniform;
@@ -143,6 +144,9 @@ namespace SlideViewer
                 case SlideShowProject.PictureViewMode.CropToFill:
                     SlideImage.Stretch = Stretch.UniformToFill;
                     SlideImage.StretchDirection = StretchDirection.Both;
+                    break;
+                case SlideShowProject.PictureViewMode.Tile:
+                    SlideImage.Stretch = Stretch.None;
                     break;
             }
 

@@ -89,6 +89,7 @@ namespace SlideViewLib.Tests
             Assert.True(FullScreenCommandsHelper.HasFlag(Commands, FullScreenCommands.fcPause));
             Assert.False(FullScreenCommandsHelper.HasFlag(Commands, FullScreenCommands.fcPause | FullScreenCommands.fcClose));
             Assert.True(FullScreenCommandsHelper.HasFlag(Commands, FullScreenCommands.fcNone));
+            Assert.False(FullScreenCommandsHelper.HasFlag(FullScreenCommands.fcGoto, FullScreenCommands.fcCopy));
         }
     }
 }
