@@ -38,7 +38,7 @@ public static class SlideHelper {
 
       CaptionTextElement.FontFamily = new System.Windows.Media.FontFamily(
         CaptionProperties.TextProperties.FontName);
-      // The font size is scaled by the DPI ratio to 96 once; at 144 DPI, 12 becomes 12 x 1.5 = 18.
+      // The font size is scaled by the DPI ratio to 96; at 144 DPI, 12 becomes 12 x 1.5 = 18.
       CaptionTextElement.FontSize =
         CaptionProperties.TextProperties.FontSize
         *(ScreenPixelsPerInch / 96.0);
