@@ -200,15 +200,15 @@ namespace BraraVel
         public static string FormatTimerStr(double Seconds, TimerFormatOptions Options)
         {
             StringBuilder Builder = new StringBuilder();
-            int intm = (int)Math.Truncate(Seconds) / 3600;
-            if (intm > 0) {
-                Builder.AppendFormat("{0:D2}:", intm);
-                Seconds -= intm * 3600;
+            int Hours = (int)Math.Truncate(Seconds) / 3600;
+            if (Hours > 0) {
+                Builder.AppendFormat("{0:D2}:", Hours);
+                Seconds -= Hours * 3600;
             }
-            int intmn = (int)Math.Truncate(Seconds) / 60;
-            if (intm > 0 || intmn > 0 || ((Options & TimerFormatOptions.RemoveEmptyMinutes) != TimerFormatOptions.RemoveEmptyMinutes)) {
-                Builder.AppendFormat("{0:D2}:", intmn);
-                Seconds -= intmn * 60;
+            int Minutes = (int)Math.Truncate(Seconds) / 60;
+            if (Hours > 0 || Minutes > 0 || ((Options & TimerFormatOptions.RemoveEmptyMinutes) != TimerFormatOptions.RemoveEmptyMinutes)) {
+                Builder.AppendFormat("{0:D2}:", Minutes);
+                Seconds -= Minutes * 60;
             }
             if ((Options & TimerFormatOptions.UseSecondHundredths) == TimerFormatOptions.UseSecondHundredths) {
                 Builder.Append(Seconds.ToString("00.00", UsFormatProvider));

@@ -818,17 +818,17 @@ namespace SlideShowProject
             double PaddingThickness = Parsers.ParseDouble(Element.GetAttr("PaddingThickness"), 20);
             PictureAdornmentProperties.Padding = new Thickness(PaddingThickness);
 
-            XElement WrapPropertiesElement = Element.Element("ShadowProperties");
-            if (WrapPropertiesElement != null)
+            XElement ShadowPropertiesElement = Element.Element("ShadowProperties");
+            if (ShadowPropertiesElement != null)
             {
-                PictureAdornmentProperties.ShadowProperties.DropShadow = BoolStringConverter.Convert(WrapPropertiesElement.GetAttr("DropShadow"), false);
-                PictureAdornmentProperties.ShadowProperties.Depth = Parsers.ParseDouble(WrapPropertiesElement.GetAttr("Distance"), 3);
+                PictureAdornmentProperties.ShadowProperties.DropShadow = BoolStringConverter.Convert(ShadowPropertiesElement.GetAttr("DropShadow"), false);
+                PictureAdornmentProperties.ShadowProperties.Depth = Parsers.ParseDouble(ShadowPropertiesElement.GetAttr("Distance"), 3);
                 // The adornment shadow direction is always 315 degrees, whatever the file
                 // contains. Here the depth is read from Distance and the blur from BlurSize, not
                 // from the attribute names used by ReadShadowProperties.
                 PictureAdornmentProperties.ShadowProperties.Direction = 315;
-                PictureAdornmentProperties.ShadowProperties.Color = Parsers.ParseColor(WrapPropertiesElement.GetAttr("Color"), ShadowProperties.DefaultColor);
-                PictureAdornmentProperties.ShadowProperties.BlurRadius = Parsers.ParseDouble(WrapPropertiesElement.GetAttr("BlurSize"), 5);
+                PictureAdornmentProperties.ShadowProperties.Color = Parsers.ParseColor(ShadowPropertiesElement.GetAttr("Color"), ShadowProperties.DefaultColor);
+                PictureAdornmentProperties.ShadowProperties.BlurRadius = Parsers.ParseDouble(ShadowPropertiesElement.GetAttr("BlurSize"), 5);
             }
         }
 
