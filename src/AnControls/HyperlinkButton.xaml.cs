@@ -24,14 +24,12 @@ namespace AnControls
         }
 
         /// <summary>
-        /// Runs on every change of NavigateUri. The sender is always a HyperlinkButton, because the
-        /// property is registered with that owner type.
+        /// Runs on every change of NavigateUri; a click reads the URI when it comes, so nothing
+        /// needs doing here.
         /// </summary>
         private static void NavigateUriPropertyChanged(System.Windows.DependencyObject d,
                                                        System.Windows.DependencyPropertyChangedEventArgs e)
         {
-            HyperlinkButton Instance = (HyperlinkButton)d;
-            System.Uri NewValue = (System.Uri)e.NewValue;
         }
 
         /// <summary>

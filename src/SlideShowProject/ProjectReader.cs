@@ -685,8 +685,7 @@ namespace SlideShowProject
         static Point EndPointFromAngle(double angle)
         {
             angle = (angle / 360) * 2 * Math.PI;
-            Point result = new Point(Math.Cos(angle), Math.Sin(angle));
-            return result;
+            return new Point(Math.Cos(angle), Math.Sin(angle));
         }
 
         static GradientStop CreateGradientStop(Color Color, double Offset)

@@ -18,10 +18,8 @@ public struct ScaleValues {
     RetV.ScaleY = 1.0;
     switch (FrameFillMode) {
       case FrameFillMode.StretchToFrame: {
-        ScaleValues ScaleValues = new ScaleValues();
-        ScaleValues.ScaleX = ParentSize.Width / DesignSize.Width;
-        ScaleValues.ScaleY = ParentSize.Height / DesignSize.Height;
-        RetV = ScaleValues;
+        RetV.ScaleX = ParentSize.Width / DesignSize.Width;
+        RetV.ScaleY = ParentSize.Height / DesignSize.Height;
         break;
       }
       // Keeps aspect ratio: fit to width, then to height if too tall. Design 800x600 into 1000x600

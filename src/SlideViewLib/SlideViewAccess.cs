@@ -50,7 +50,7 @@ namespace SlideViewLib {
     }
 
     public SlideViewControlInterfaces.ISlideViewer SlideViewer {
-      get { return (SlideViewControlInterfaces.ISlideViewer)SlideViewControl; }
+      get { return SlideViewControl; }
     }
   #endregion
   }
