@@ -125,7 +125,7 @@ namespace SlideShowProject
             
             // Font.Height can be stored negative, so only its magnitude is used as the size. -16
             // and 16 both give 16; a missing value gives 16.
-            ButtonControl.FontSize = Math.Abs(Parsers.ParseDouble(ComponentPropertiesElement.GetAttrByPath("Font.Height"), 16));
+            ButtonControl.FontSize = Math.Abs(Parsers.ParseDouble(ComponentPropertiesElement.GetAttrByPath("Font.Height"), TextProperties.DefaultFontSize));
             
             ButtonControl.Foreground = new SolidColorBrush(Parsers.ParseColor(ComponentPropertiesElement.GetAttr("TextColor"), TextProperties.DefaultForeColor));
             
@@ -156,7 +156,7 @@ namespace SlideShowProject
             CaptionProperties.TextProperties.FontName = ComponentPropertiesElement.GetAttrByPath("Font.Name");
             // Same rule as the link label: only the magnitude of Font.Height is used, and 16 is
             // the fallback.
-            CaptionProperties.TextProperties.FontSize = Math.Abs(Parsers.ParseDouble(ComponentPropertiesElement.GetAttrByPath("Font.Height"), 16));
+            CaptionProperties.TextProperties.FontSize = Math.Abs(Parsers.ParseDouble(ComponentPropertiesElement.GetAttrByPath("Font.Height"), TextProperties.DefaultFontSize));
             // Only bold and italic are mapped. Underline and strike-out are parsed but have no
             // effect on the caption.
             DelphiFontStyle Style = ParseFontStyle(ComponentPropertiesElement.GetAttrByPath("Font.Style"));
@@ -608,14 +608,14 @@ namespace SlideShowProject
             Result.TextAlignment = TextAligmentStringConverter.Convert(CaptionPropertiesElement.GetAttr("Alignment"), TextAlignment.Center);
             Result.TextWrapping = TextWrappingStringConverter.Convert(CaptionPropertiesElement.GetAttr("WordWrap"), TextWrapping.NoWrap);
             // Margins default to 10 on each side that is missing.
-            Result.Margin = ReadMargins(CaptionPropertiesElement, 10);
+            Result.Margin = ReadMargins(CaptionPropertiesElement, CaptionProperties.DefaultMarginSize);
 
             XElement TextPropertiesElement = CaptionPropertiesElement.Element("TextProperties");
             if (TextPropertiesElement != null)
             {
                 // Tahoma at 16 is used when the font name or size is absent.
                 Result.TextProperties.FontName = TextPropertiesElement.GetAttr("FontName", "Tahoma");
-                Result.TextProperties.FontSize = Parsers.ParseDouble(TextPropertiesElement.GetAttr("FontSize"), 16);
+                Result.TextProperties.FontSize = Parsers.ParseDouble(TextPropertiesElement.GetAttr("FontSize"), TextProperties.DefaultFontSize);
                 DelphiFontStyle Style = ParseFontStyle(TextPropertiesElement.GetAttr("FontStyle"));
                 Result.TextProperties.FontStyle = ((Style & DelphiFontStyle.fsItalic) != 0) ? FontStyles.Italic : FontStyles.Normal;
                 Result.TextProperties.FontWeight = ((Style & DelphiFontStyle.fsBold) != 0) ? FontWeights.Bold : FontWeights.Normal;
@@ -639,8 +639,8 @@ namespace SlideShowProject
             if (Element != null)
             {
                 Result.DropShadow = BoolStringConverter.Convert(Element.GetAttr("DropShadow"), false);
-                Result.Depth = Parsers.ParseDouble(Element.GetAttr("Depth"), 3);
-                Result.Direction = Parsers.ParseDouble(Element.GetAttr("Direction"), 315);
+                Result.Depth = Parsers.ParseDouble(Element.GetAttr("Depth"), ShadowProperties.DefaultDepth);
+                Result.Direction = Parsers.ParseDouble(Element.GetAttr("Direction"), ShadowProperties.DefaultDirection);
                 Result.Color = Parsers.ParseColor(Element.GetAttr("Color"), ShadowProperties.DefaultColor);
             }
 
@@ -658,8 +658,8 @@ namespace SlideShowProject
             
             if (Element != null) {
                 Result.DrawShape = BoolStringConverter.Convert(Element.GetAttr("DrawShape"), true);
-                Result.LineThickness = Parsers.ParseDouble(Element.GetAttr("LineThickness"), 0);
-                Result.CornerRadius = Parsers.ParseDouble(Element.GetAttr("RoundedRectangleRadius"), 5);
+                Result.LineThickness = Parsers.ParseDouble(Element.GetAttr("LineThickness"), ShapeProperties.DefaultLineThickness);
+                Result.CornerRadius = Parsers.ParseDouble(Element.GetAttr("RoundedRectangleRadius"), ShapeProperties.DefaultCornerRadius);
 
                 XElement BrushElement = Element.Element("FillBrushProperties");
                 if (BrushElement != null) {
@@ -807,27 +807,27 @@ namespace SlideShowProject
             
             Color BorderColor = Parsers.ParseColor(Element.GetAttr("BorderColor"), PictureAdornmentProperties.DefaultBorderColor);
             PictureAdornmentProperties.BorderBrush = new SolidColorBrush(BorderColor);
-            double BorderThickness = Parsers.ParseDouble(Element.GetAttr("BorderThickness"), 1);
+            double BorderThickness = Parsers.ParseDouble(Element.GetAttr("BorderThickness"), PictureAdornmentProperties.DefaultBorderSize);
             // One thickness value is applied to all four sides of the border, and the same holds
             // for the padding below. The defaults are 1 for the border and 20 for the padding.
             PictureAdornmentProperties.BorderThickness = new Thickness(BorderThickness);
             
             Color PaddingColor = Parsers.ParseColor(Element.GetAttr("PaddingColor"), PictureAdornmentProperties.DefaultPaddingColor);
             PictureAdornmentProperties.PaddingBrush = new SolidColorBrush(PaddingColor);
-            double PaddingThickness = Parsers.ParseDouble(Element.GetAttr("PaddingThickness"), 20);
+            double PaddingThickness = Parsers.ParseDouble(Element.GetAttr("PaddingThickness"), PictureAdornmentProperties.DefaultPaddingSize);
             PictureAdornmentProperties.Padding = new Thickness(PaddingThickness);
 
             XElement ShadowPropertiesElement = Element.Element("ShadowProperties");
             if (ShadowPropertiesElement != null)
             {
                 PictureAdornmentProperties.ShadowProperties.DropShadow = BoolStringConverter.Convert(ShadowPropertiesElement.GetAttr("DropShadow"), false);
-                PictureAdornmentProperties.ShadowProperties.Depth = Parsers.ParseDouble(ShadowPropertiesElement.GetAttr("Distance"), 3);
+                PictureAdornmentProperties.ShadowProperties.Depth = Parsers.ParseDouble(ShadowPropertiesElement.GetAttr("Distance"), ShadowProperties.DefaultDepth);
                 // The adornment shadow direction is always 315 degrees, whatever the file
                 // contains. Here the depth is read from Distance and the blur from BlurSize, not
                 // from the attribute names used by ReadShadowProperties.
-                PictureAdornmentProperties.ShadowProperties.Direction = 315;
+                PictureAdornmentProperties.ShadowProperties.Direction = ShadowProperties.DefaultDirection;
                 PictureAdornmentProperties.ShadowProperties.Color = Parsers.ParseColor(ShadowPropertiesElement.GetAttr("Color"), ShadowProperties.DefaultColor);
-                PictureAdornmentProperties.ShadowProperties.BlurRadius = Parsers.ParseDouble(ShadowPropertiesElement.GetAttr("BlurSize"), 5);
+                PictureAdornmentProperties.ShadowProperties.BlurRadius = Parsers.ParseDouble(ShadowPropertiesElement.GetAttr("BlurSize"), ShadowProperties.DefaultBlurRadius);
             }
         }
 

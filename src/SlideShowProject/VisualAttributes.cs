@@ -49,16 +49,13 @@ namespace SlideShowProject
             Init();
         }
 
-        /// <summary>
-        /// These literals match the Default constants and must be kept in step with them.
-        /// </summary>
         public override void Init()
         {
-            DropShadow = false;
-            Depth = 3;
+            DropShadow = DefaultDropShadow;
+            Depth = DefaultDepth;
             Direction = ShadowProperties.DefaultDirection;
             Color = DefaultColor;
-            BlurRadius = 5;
+            BlurRadius = DefaultBlurRadius;
         }
 
         public void Assign(ShadowProperties Source)
@@ -202,9 +199,9 @@ namespace SlideShowProject
 
         public override void Init()
         {
-            DrawShape = true;
-            LineThickness = 0;
-            CornerRadius = 5;
+            DrawShape = DefaultDrawShape;
+            LineThickness = DefaultLineThickness;
+            CornerRadius = DefaultCornerRadius;
             FillBrush = DefaultFillBrush;
             LineBrush = DefaultLineBrush;
         }
